@@ -1,0 +1,35 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class CameraStateBase : MonoBehaviour 
+{
+	public string stateName = string.Empty; // The unique name for a camera state.
+	public int statePriority = 0; // The higher priority, the higher precedence.
+
+	public void Start ()
+	{
+		Transform t = this.transform;
+		
+		CameraStateMachine csm;
+		foreach (CameraStateMachine _csm in FindObjectsOfType(typeof(CameraStateMachine))) {
+			_csm.RegisterState(stateName, this);
+		}
+
+		OnStart();
+	}
+
+	public virtual void OnStart() {}
+
+	public void OnDisable () 
+	{
+		foreach (CameraStateMachine csm in FindObjectsOfType(typeof(CameraStateMachine))) 
+		{ 
+			csm.UnregisterState(stateName);
+		}
+	}
+
+	public virtual void UpdateCamera(Camera camera) 
+	{
+	}
+}

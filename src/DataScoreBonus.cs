@@ -1,0 +1,8 @@
+[System.Serializable]
+public class DataScoreBonus
+{
+	public string name;
+	public string display;
+	public string description;
+	public int points;
+}

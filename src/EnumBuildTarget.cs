@@ -1,0 +1,5 @@
+public enum EnumBuildTarget 
+{
+	Evvivan,
+	Shockwave
+}

@@ -1,0 +1,6 @@
+public enum EnumOrbiterUpdate
+{
+  Update,
+  LateUpdate,
+  FixedUpdate,
+}

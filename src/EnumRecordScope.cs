@@ -1,0 +1,6 @@
+public enum EnumRecordScope
+{
+  Level,
+  Game,
+  Global,
+}

@@ -1,0 +1,7 @@
+public enum EnumRecordType
+{
+  Int,
+  Float,
+  Time,
+  Distance,
+}

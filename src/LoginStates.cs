@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum LoginStates
+{
+  Loading,
+  Login,
+  NewAccount,
+  RecoverPassword,
+  NagGuest,
+}

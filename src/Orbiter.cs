@@ -1,0 +1,70 @@
+using System;
+using Boo.Lang;
+using UnityEngine;
+
+[Serializable]
+[AddComponentMenu("Library/3D/Orbiter")]
+public class Orbiter : MonoBehaviour
+{
+	public virtual void Main()
+	{
+	}
+
+	public Transform target;
+
+	public EnumOrbiterUpdate update;
+
+	public float speed = 10;
+
+	public Vector3 axis = Vector3.up;
+
+	public bool preserveOrientation = false;
+
+	private Transform transformC;
+
+	public virtual void Start()
+	{
+		transformC = transform;
+	}
+
+	public virtual void Update()
+	{
+		Orbiter self = this;
+		if (update == EnumOrbiterUpdate.Update)
+		{
+			self.DoOrbit();
+		}
+	}
+
+	public virtual void LateUpdate()
+	{
+		Orbiter self = this;
+		if (update == EnumOrbiterUpdate.LateUpdate)
+		{
+			self.DoOrbit();
+		}
+	}
+
+	public virtual void FixedUpdate()
+	{
+		Orbiter self = this;
+		if (update == EnumOrbiterUpdate.FixedUpdate)
+		{
+			self.DoOrbit();
+		}
+	}
+
+	private void DoOrbit()
+	{
+		if (!target)
+		{
+			return;
+		}
+		Quaternion r = transformC.rotation;
+		target.RotateAround(transformC.position, axis, speed * Time.deltaTime);
+		if (preserveOrientation)
+		{
+			transformC.rotation = r;
+		}
+	}
+}

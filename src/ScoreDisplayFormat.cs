@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum ScoreDisplayFormat
+{
+  Default,
+  Commas,
+  Money,
+  Time,
+  Percent,
+}

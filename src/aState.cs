@@ -1,0 +1,7 @@
+public enum aState
+{
+  Ground,
+  Air,
+  Wall,
+  Slide,
+}

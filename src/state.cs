@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum State
+{
+  Ground,
+  Air,
+  Wall,
+  Slide,
+}
