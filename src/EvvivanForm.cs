@@ -1,0 +1,35 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class EvvivanForm {
+
+	private WWWForm form = new WWWForm();
+	private WWW www;
+
+	public void AddField(string name, string value) {
+		form.AddField(name, value);
+	}
+
+	// Posts the fields and action=<action> to the portal.
+	public WWW Submit(string action) {
+		form.AddField("action", action);
+		www = new WWW(Evvivan.instance.url, form);
+		return www;
+	}
+
+	// The reply's lines; a trailing newline adds no line.
+	public string[] GetLines() {
+		string text = www.text;
+		if (text.EndsWith("\n")) text = text.Substring(0, text.Length - 1);
+		return text.Split('\n');
+	}
+
+	public bool OK() {
+		return GetLines()[0] == "OK";
+	}
+
+	public bool NotOK() {
+		return GetLines()[0] == "NOTOK";
+	}
+}

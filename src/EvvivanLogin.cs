@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[AddComponentMenu("Evvivan/Evvivan Login")]
+[Serializable]
+public class EvvivanLogin : MonoBehaviour {
+
+	public static bool forceLogout = false;
+}
