@@ -92,7 +92,7 @@ public class DebugWatch : MonoBehaviour
 		data = new Hashtable();
 	}
 	
-	public void OnLevelLoaded() {
+	public void OnLevelWasLoaded(int level) {
 		data.Clear();
 	}
 	

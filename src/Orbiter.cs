@@ -61,7 +61,7 @@ public class Orbiter : MonoBehaviour
 			return;
 		}
 		Quaternion r = transformC.rotation;
-		target.RotateAround(transformC.position, axis, speed * Time.deltaTime);
+		transformC.RotateAround(target.position, axis, speed * Time.deltaTime);
 		if (preserveOrientation)
 		{
 			transformC.rotation = r;

@@ -36,7 +36,7 @@ public class ShakeCamera : MonoBehaviour
 		
 		position = transformC.position;
 		
-		Vector3 direction = Vector3.zero;
+		Vector3 direction = new Vector3(Random.value, Random.value, Random.value);
 		
 		direction -= new Vector3(0.5f, 0.5f, 0.5f);
 		direction *= strength * Mathfx.Sinerp(0, 1, duration / initialDuration );

@@ -27,6 +27,14 @@ public abstract class Scene
 		return c;
 	}
 
+	protected static Camera MainCamera(Vector3 position)
+	{
+		GameObject go = new GameObject("camera", typeof(Camera));
+		go.tag = "MainCamera";
+		go.transform.position = position;
+		return go.camera;
+	}
+
 	protected static T Add<T>(GameObject go) where T : Component { return (T)go.AddComponent(typeof(T)); }
 	protected static T Get<T>(GameObject go) where T : Component { return (T)go.GetComponent(typeof(T)); }
 

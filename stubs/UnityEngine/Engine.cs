@@ -99,10 +99,10 @@ namespace UnityEngine
 				Broadcast(go, "OnPreCull", null);
 				Broadcast(go, "OnPreRender", null);
 				foreach (MonoBehaviour mb in go.GetComponents(typeof(MonoBehaviour)))
-					if (mb.enabled && Method(mb.GetType(), "OnRenderImage") != null)
+					if (mb.enabled && Method(mb.GetType(), "OnRenderImage", 2) != null)
 					{
 						RenderTexture source = RenderTexture.GetTemporary((int)cam.pixelWidth, (int)cam.pixelHeight, 24);
-						Method(mb.GetType(), "OnRenderImage").Invoke(mb, new object[] { source, cam.targetTexture });
+						Method(mb.GetType(), "OnRenderImage", 2).Invoke(mb, new object[] { source, cam.targetTexture });
 						RenderTexture.ReleaseTemporary(source);
 					}
 				Broadcast(go, "OnPostRender", null);
@@ -191,14 +191,14 @@ namespace UnityEngine
 			if (mb.enabled && !mb.destroyed) Send(mb, "OnEnable", null);
 		}
 
-		static MethodInfo Method(Type type, string name)
+		static MethodInfo Method(Type type, string name, int parameters = 1)
 		{
-			string key = type.FullName + "." + name;
+			string key = type.FullName + "." + name + parameters;
 			MethodInfo found;
 			if (methods.TryGetValue(key, out found)) return found;
 			for (Type t = type; found == null && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (m.Name == name && m.GetParameters().Length <= 1) { found = m; break; }
+					if (m.Name == name && m.GetParameters().Length <= parameters) { found = m; break; }
 			return methods[key] = found;
 		}
 
