@@ -126,7 +126,7 @@ namespace UnityEngine
 		{
 			float d = radians * 180f / (float)Math.PI % 360f;
 			if (d < 0) d += 360f;
-			return d >= 359.9995f ? 0 : d;
+			return d >= 359.9995f ? 0 : d + 0f;
 		}
 
 		internal static Quaternion LookRotation(Vector3 forward, Vector3 up)

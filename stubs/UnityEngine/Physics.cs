@@ -121,7 +121,8 @@ namespace UnityEngine
 	[RequireComponent(typeof(Rigidbody))]
 	public class ConfigurableJoint : Joint
 	{
-		public ConfigurableJointMotion xMotion, yMotion, zMotion, angularXMotion, angularYMotion, angularZMotion;
+		public ConfigurableJointMotion xMotion = ConfigurableJointMotion.Free, yMotion = ConfigurableJointMotion.Free, zMotion = ConfigurableJointMotion.Free;
+		public ConfigurableJointMotion angularXMotion = ConfigurableJointMotion.Free, angularYMotion = ConfigurableJointMotion.Free, angularZMotion = ConfigurableJointMotion.Free;
 		public bool configuredInWorldSpace;
 	}
 
