@@ -52,6 +52,7 @@ namespace UnityEngine
 		public static void Frame(float deltaTime)
 		{
 			frameCount++;
+			Destroys();
 			labels.Clear();
 			draws.Clear();
 			down = pressed;
@@ -109,12 +110,7 @@ namespace UnityEngine
 			}
 			Broadcast("OnGUI");
 
-			foreach (KeyValuePair<Object, float> d in destroys.ToArray())
-				if (d.Value <= Time.time + 1e-4f)
-				{
-					destroys.Remove(d);
-					DestroyNow(d.Key);
-				}
+			Destroys();
 			if (pendingLevel >= 0)
 			{
 				int level = pendingLevel;
@@ -123,6 +119,17 @@ namespace UnityEngine
 					if (!go.destroyed && (object)go.transform.parent == null && !go.persistent) DestroyNow(go);
 				foreach (MonoBehaviour mb in Behaviours()) if (mb.awoken) Send(mb, "OnLevelWasLoaded", level);
 			}
+		}
+
+		// Destroys what is due; those asked for between frames, as while a scene loads, go before Start.
+		static void Destroys()
+		{
+			foreach (KeyValuePair<Object, float> d in destroys.ToArray())
+				if (d.Value <= Time.time + 1e-4f)
+				{
+					destroys.Remove(d);
+					DestroyNow(d.Key);
+				}
 		}
 
 		// Calls OnDrawGizmos, as the editor's scene view would.
