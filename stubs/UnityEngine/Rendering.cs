@@ -85,7 +85,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		internal Dictionary<string, object> properties = new Dictionary<string, object>();
-		public Shader shader;
+		internal Shader shader;
 
 		public Material(Shader shader) { this.shader = shader; name = shader.name; }
 
