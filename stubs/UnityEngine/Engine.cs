@@ -63,7 +63,7 @@ namespace UnityEngine
 			float dt = deltaTime * Time.timeScale;
 
 			foreach (MonoBehaviour mb in Behaviours())
-				if (mb.awoken && !mb.started)
+				if (mb.awoken && !mb.started && mb.enabled)
 				{
 					mb.started = true;
 					Send(mb, "Start", null);
@@ -103,7 +103,8 @@ namespace UnityEngine
 					if (mb.enabled && Method(mb.GetType(), "OnRenderImage", 2) != null)
 					{
 						RenderTexture source = RenderTexture.GetTemporary((int)cam.pixelWidth, (int)cam.pixelHeight, 24);
-						Method(mb.GetType(), "OnRenderImage", 2).Invoke(mb, new object[] { source, cam.targetTexture });
+						try { Method(mb.GetType(), "OnRenderImage", 2).Invoke(mb, new object[] { source, cam.targetTexture }); }
+						catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
 						RenderTexture.ReleaseTemporary(source);
 					}
 				Broadcast(go, "OnPostRender", null);
