@@ -165,10 +165,7 @@ namespace UnityEngine
 	{
 		public float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33;
 
-		float this[int r, int c]
-		{
-			get { return (float)GetType().GetField("m" + r + c).GetValue(this); }
-		}
+		float[] Cells() { return new[] { m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33 }; }
 
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
@@ -183,11 +180,12 @@ namespace UnityEngine
 
 		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
 		{
-			object m = new Matrix4x4();
-			for (int r = 0; r < 4; r++)
-				for (int c = 0; c < 4; c++)
-					typeof(Matrix4x4).GetField("m" + r + c).SetValue(m, a[r, 0] * b[0, c] + a[r, 1] * b[1, c] + a[r, 2] * b[2, c] + a[r, 3] * b[3, c]);
-			return (Matrix4x4)m;
+			float[] x = a.Cells(), y = b.Cells(), r = new float[16];
+			for (int i = 0; i < 16; i++)
+				for (int k = 0; k < 4; k++) r[i] += x[i / 4 * 4 + k] * y[k * 4 + i % 4];
+			return new Matrix4x4 {
+				m00 = r[0], m01 = r[1], m02 = r[2], m03 = r[3], m10 = r[4], m11 = r[5], m12 = r[6], m13 = r[7],
+				m20 = r[8], m21 = r[9], m22 = r[10], m23 = r[11], m30 = r[12], m31 = r[13], m32 = r[14], m33 = r[15] };
 		}
 	}
 
