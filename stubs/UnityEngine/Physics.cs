@@ -87,16 +87,11 @@ namespace UnityEngine
 
 		internal override bool Box(out Vector3 min, out Vector3 max)
 		{
-			Vector3 c = transform.TransformPoint(center), s = lossy(transform) * 0.5f;
+			Vector3 c = transform.TransformPoint(center), s = Vector3.Scale(transform.lossyScale, size) * 0.5f;
+			s = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
 			min = c - s;
 			max = c + s;
 			return true;
-		}
-
-		Vector3 lossy(Transform t)
-		{
-			Vector3 s = Vector3.Scale(t.lossyScale, size);
-			return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
 		}
 	}
 
@@ -187,17 +182,16 @@ namespace UnityEngine
 
 			Dictionary<long, Collider[]> now = new Dictionary<long, Collider[]>();
 			List<Collider> colliders = Colliders();
+			Vector3[] min = new Vector3[colliders.Count], max = new Vector3[colliders.Count];
+			for (int i = 0; i < colliders.Count; i++) colliders[i].Box(out min[i], out max[i]);
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
 					Collider a = colliders[i], b = colliders[j];
 					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
 					if ((!ra && !rb) || ra == rb || ignored.Contains(Key(a, b))) continue;
-					Vector3 amin, amax, bmin, bmax;
-					a.Box(out amin, out amax);
-					b.Box(out bmin, out bmax);
-					if (amin.x < bmax.x && bmin.x < amax.x && amin.y < bmax.y && bmin.y < amax.y && amin.z < bmax.z && bmin.z < amax.z)
-						now[Key(a, b)] = new Collider[] { a, b, null };
+					if (min[i].x < max[j].x && min[j].x < max[i].x && min[i].y < max[j].y && min[j].y < max[i].y && min[i].z < max[j].z && min[j].z < max[i].z)
+						now[Key(a, b)] = new Collider[] { a, b };
 				}
 			foreach (KeyValuePair<long, Collider[]> pair in now)
 				Contact(pair.Value, touching.ContainsKey(pair.Key) ? "Stay" : "Enter");
