@@ -18,11 +18,8 @@ public class EvvivanForm {
 		return www;
 	}
 
-	// The reply's lines; a trailing newline adds no line.
 	public string[] GetLines() {
-		string text = www.text;
-		if (text.EndsWith("\n")) text = text.Substring(0, text.Length - 1);
-		return text.Split('\n');
+		return www.text.Split('\n');
 	}
 
 	public bool OK() {

@@ -22,7 +22,8 @@ public static class Helpers {
 	
 	// m:ss.ff
 	public static string FormatTime(float seconds) {
-		return string.Format("{0}:{1:00.00}", (int)(seconds / 60), seconds % 60);
+		double rounded = System.Math.Round(seconds, 2);
+		return string.Format("{0}:{1:00.00}", (int)(rounded / 60), rounded % 60);
 	}
 	
 	public static string GenericToString(float value) {

@@ -7,7 +7,7 @@ public class OutputToRenderTexture : MonoBehaviour {
 	public RenderTexture output;
 	
 	public void Awake() {
-		if (output && output.width != camera.pixelWidth && output.height != camera.pixelHeight) {
+		if (output && (output.width != camera.pixelWidth || output.height != camera.pixelHeight)) {
 			output.width = (int) camera.pixelWidth;
 			output.height = (int) camera.pixelHeight;
 			output.isPowerOfTwo = false;

@@ -110,7 +110,7 @@ public class RecordKeeper : UnityEngine.MonoBehaviour
 		{
 			for(int i=0; i < record.values.Length; i++)
 			{
-				if(value < record.values[i])
+				if(value < record.values[i] || record.values[i] == 0)
 				{
 					record.values[i] = value;
 					ret = i+1;

@@ -31,10 +31,10 @@ public class ShakeCamera : MonoBehaviour
 	/// </summary>
 	public void OnPreRender ( )
 	{
+		position = transformC.position;
+		
 		if (Time.timeScale <= 0)
 			return;
-		
-		position = transformC.position;
 		
 		Vector3 direction = new Vector3(Random.value, Random.value, Random.value);
 		

@@ -10,7 +10,8 @@ public class CameraMotionTests : Scene
 
 	class Probe : MonoBehaviour
 	{
-		public Vector3 seen;
+		public Vector3 shaken, seen;
+		public void OnPreRender() { shaken = transform.position; }
 		public void OnRenderImage(RenderTexture source, RenderTexture destination) { seen = transform.position; }
 	}
 
@@ -77,13 +78,19 @@ public class CameraMotionTests : Scene
 	public void M4_ShakeCameraOffsetsOnlyDuringRender()
 	{
 		GameObject cam = Make("cam", new Vector3(1, 1, 1));
-		Probe probe = Add<Probe>(cam);
 		Add<ShakeCamera>(cam);
+		Probe probe = Add<Probe>(cam);
 		Engine.Frame(0.02f);
 		Near(new Vector3(1, 1, 1), cam.transform.position);
-		float offset = Vector3.Distance(new Vector3(1, 1, 1), probe.seen);
+		Near(new Vector3(1, 1, 1), probe.seen);
+		float offset = Vector3.Distance(new Vector3(1, 1, 1), probe.shaken);
 		Assert.InRange(offset, 0.001f, 1.74f);
-		Assert.NotEqual(probe.seen.x, probe.seen.y);
+		Assert.NotEqual(probe.shaken.x, probe.shaken.y);
+		Time.timeScale = 0;
+		cam.transform.position = new Vector3(3, 4, -10);
+		Engine.Frame(0.02f);
+		Near(new Vector3(3, 4, -10), cam.transform.position);
+		Time.timeScale = 1;
 		Run(1f);
 		Assert.Null(Get<ShakeCamera>(cam));
 		Assert.NotNull(cam.camera);

@@ -124,12 +124,12 @@ public class CoreTests : Scene
 		Engine.Frame(0.02f);
 		Assert.Equal(2, keeper.Save("Score", 20));
 
-		Assert.Equal(0, keeper.Save("Lap", 5));
-		keeper.Get("Lap").values = new float[] { 70, 80, 90 };
-		Assert.Equal(3, keeper.Save("Lap", 65.5f));
-		Assert.Equal("1:05.50", keeper.Get("Lap").GetString(EnumRecordScope.Global));
+		Assert.Equal(3, keeper.Save("Lap", 83.4f));
+		Assert.Equal(0, keeper.Save("Lap", 90));
+		Assert.Equal(3, keeper.Save("Lap", 59.996f));
+		Assert.Equal("1:00.00", keeper.Get("Lap").GetString(EnumRecordScope.Global));
 		keeper.AddTo("Run", 2.5f);
-		Assert.Equal("Score{*}1,500{*}1500{|}Lap{*}1:05.50{*}65.5{|}Run{*}2.50m{*}2.5{|}", keeper.SerializeRecords(EnumRecordScope.Global));
+		Assert.Equal("Score{*}1,500{*}1500{|}Lap{*}1:00.00{*}59.996{|}Run{*}2.50m{*}2.5{|}", keeper.SerializeRecords(EnumRecordScope.Global));
 
 		EvvivanProfile profile = new EvvivanProfile();
 		new MessageEvvivanSaveProfile(profile);
@@ -199,12 +199,13 @@ public class CoreTests : Scene
 	{
 		using (EvvivanServer server = new EvvivanServer(EvvivanServer.FreePort()))
 		{
-			server.AddProfile("h1", "Ann", "secret", "ann@example.org", new[] { "first", "second" }, "Score", "42", "color", "red");
+			server.AddProfile("h1", "Ann", "secret", "ann@example.org", new[] { "first", "second" }, "Score", "42", "color", "red", "motto", "");
 			Login(server.url, "h1");
 			EvvivanProfile profile = Evvivan.instance.profile;
 			Assert.True(profile.online);
 			Assert.Equal(new[] { "h1", "Ann", "secret", "ann@example.org" }, new[] { profile.hash, profile.name, profile.password, profile.email });
 			Assert.Equal("red", profile.GetString("color", ""));
+			Assert.Equal("", profile.GetString("motto", "none"));
 			Assert.Equal(new ArrayList { "first", "second" }, EvvivanAchievements.instance.unlocked);
 			Assert.Equal(42f, RecordKeeper.instance.GetValue("Score", EnumRecordScope.Global));
 

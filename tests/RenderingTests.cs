@@ -13,7 +13,7 @@ public class RenderingTests : Scene
 	[Fact]
 	public void R1_PostProcessingDrawsEachPassIntoItsTarget()
 	{
-		RenderTexture test = new RenderTexture(64, 64, 0) { name = "test" };
+		RenderTexture test = new RenderTexture(800, 256, 0) { name = "test" };
 		Load<PostProcessing>(new GameObject("cam", typeof(Camera)), p => { p.glowEffect = true; p.glowOptions = new GlowOptions { iterations = 1, testRenderTexture = test }; });
 		string[] expected = {
 			"Hidden/Glow Replace > Temporary 1",
@@ -46,7 +46,7 @@ public class RenderingTests : Scene
 	[Fact]
 	public void R2_OutputToRenderTextureCopiesTheImage()
 	{
-		RenderTexture output = new RenderTexture(64, 64, 0) { name = "output", isPowerOfTwo = true };
+		RenderTexture output = new RenderTexture(800, 256, 0) { name = "output", isPowerOfTwo = true };
 		Load<OutputToRenderTexture>(Make("cam", Vector3.zero), o => o.output = output);
 		Engine.Frame(0.02f);
 		Assert.Equal(new[] { "Hidden/TextureBlend-Copy > output", "Hidden/TextureBlend-Copy > screen" }, Engine.draws);

@@ -99,6 +99,7 @@ namespace UnityEngine
 				if (!cam || !cam.enabled) continue;
 				Broadcast(go, "OnPreCull", null);
 				Broadcast(go, "OnPreRender", null);
+				Broadcast(go, "OnPostRender", null);
 				foreach (MonoBehaviour mb in go.GetComponents(typeof(MonoBehaviour)))
 					if (mb.enabled && Method(mb.GetType(), "OnRenderImage", 2) != null)
 					{
@@ -107,7 +108,6 @@ namespace UnityEngine
 						catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
 						RenderTexture.ReleaseTemporary(source);
 					}
-				Broadcast(go, "OnPostRender", null);
 			}
 			Broadcast("OnGUI");
 

@@ -217,8 +217,12 @@ namespace UnityEngine
 			Vector3 hi = new Vector3(Math.Min(amax.x, bmax.x), Math.Min(amax.y, bmax.y), Math.Min(amax.z, bmax.z));
 			Collision collision = new Collision();
 			collision.contacts = new ContactPoint[] { new ContactPoint { point = (lo + hi) * 0.5f } };
-			Engine.Broadcast(a.gameObject, "OnCollision" + phase, collision);
-			Engine.Broadcast(b.gameObject, "OnCollision" + phase, collision);
+			foreach (Collider c in pair)
+			{
+				Engine.Broadcast(c.gameObject, "OnCollision" + phase, collision);
+				Rigidbody body = c.attachedRigidbody;
+				if (body && body.gameObject != c.gameObject) Engine.Broadcast(body.gameObject, "OnCollision" + phase, collision);
+			}
 		}
 	}
 }
