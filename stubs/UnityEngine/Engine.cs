@@ -101,13 +101,16 @@ namespace UnityEngine
 				Broadcast(go, "OnPreRender", null);
 				Broadcast(go, "OnPostRender", null);
 				foreach (MonoBehaviour mb in go.GetComponents(typeof(MonoBehaviour)))
-					if (mb.enabled && Method(mb.GetType(), "OnRenderImage", 2) != null)
+				{
+					MethodInfo render = Method(mb.GetType(), "OnRenderImage", 2);
+					if (mb.enabled && render != null)
 					{
 						RenderTexture source = RenderTexture.GetTemporary((int)cam.pixelWidth, (int)cam.pixelHeight, 24);
-						try { Method(mb.GetType(), "OnRenderImage", 2).Invoke(mb, new object[] { source, cam.targetTexture }); }
+						try { render.Invoke(mb, new object[] { source, cam.targetTexture }); }
 						catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
 						RenderTexture.ReleaseTemporary(source);
 					}
+				}
 			}
 			Broadcast("OnGUI");
 

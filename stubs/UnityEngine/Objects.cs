@@ -315,7 +315,7 @@ namespace UnityEngine
 				Vector3 p = position;
 				Quaternion r = rotation;
 				if (parentTransform != null) parentTransform.children.Remove(this);
-				parentTransform = (object)value == null ? null : value;
+				parentTransform = value;
 				if (parentTransform != null) parentTransform.children.Add(this);
 				position = p;
 				rotation = r;

@@ -67,7 +67,7 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool isTrigger;
-		internal virtual bool Box(out Vector3 min, out Vector3 max) { min = max = Vector3.zero; return false; }
+		internal virtual void Box(out Vector3 min, out Vector3 max) { min = max = Vector3.zero; }
 
 		internal Rigidbody attachedRigidbody
 		{
@@ -85,13 +85,12 @@ namespace UnityEngine
 		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
 
-		internal override bool Box(out Vector3 min, out Vector3 max)
+		internal override void Box(out Vector3 min, out Vector3 max)
 		{
 			Vector3 c = transform.TransformPoint(center), s = Vector3.Scale(transform.lossyScale, size) * 0.5f;
 			s = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
 			min = c - s;
 			max = c + s;
-			return true;
 		}
 	}
 
@@ -170,9 +169,7 @@ namespace UnityEngine
 		static List<Collider> Colliders()
 		{
 			List<Collider> list = new List<Collider>();
-			Vector3 min, max;
-			foreach (Object o in Object.FindObjectsOfType(typeof(Collider)))
-				if (((Collider)o).Box(out min, out max)) list.Add((Collider)o);
+			foreach (Object o in Object.FindObjectsOfType(typeof(BoxCollider))) list.Add((Collider)o);
 			return list;
 		}
 
