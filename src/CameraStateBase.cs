@@ -7,8 +7,11 @@ public class CameraStateBase : MonoBehaviour
 	public string stateName = string.Empty; // The unique name for a camera state.
 	public int statePriority = 0; // The higher priority, the higher precedence.
 
+	bool started;
+
 	public void Start ()
 	{
+		started = true;
 		Transform t = this.transform;
 		
 		CameraStateMachine csm;
@@ -20,6 +23,14 @@ public class CameraStateBase : MonoBehaviour
 	}
 
 	public virtual void OnStart() {}
+
+	public void OnEnable ()
+	{
+		if (!started) return;
+		foreach (CameraStateMachine csm in FindObjectsOfType(typeof(CameraStateMachine))) {
+			csm.RegisterState(stateName, this);
+		}
+	}
 
 	public void OnDisable () 
 	{

@@ -1,6 +1,7 @@
 /*
- * Registers its object's colliders with the single CollisionGroupManager under typeIndex on Start,
- * moves them between groups through ChangeType and drops them on disable.
+ * Registers its object's colliders with the single CollisionGroupManager under typeIndex on Start
+ * and again on each later enable, moves them between groups through ChangeType and drops them on
+ * disable.
  */
 using System;
 using UnityEngine;
@@ -13,9 +14,18 @@ public class CollisionGroup : MonoBehaviour
 	public int typeIndex = 0;
 	public bool useChildren = true;
 	
+	bool started;
+	
 	public void Start()
 	{
+		started = true;
 		CollisionGroupManager.instance.Register(this);
+	}
+	
+	public void OnEnable()
+	{
+		if (started)
+			CollisionGroupManager.instance.Register(this);
 	}
 	
 	public void ChangeType( string newType )

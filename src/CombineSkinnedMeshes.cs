@@ -24,13 +24,14 @@ public class CombineSkinnedMeshes : MonoBehaviour
 		newMesh.uv2 = ArrayHelpers.Concat(baseMesh.uv2, addMesh.uv2);
 		newMesh.triangles = ArrayHelpers.ConcatTriangles(baseMesh.triangles, baseMesh.vertices.Length, addMesh.triangles);
 		newMesh.boneWeights = ArrayHelpers.ConcatBoneWeights(baseMesh.boneWeights, baseSMR.bones.Length, addMesh.boneWeights);
-		newMesh.bindposes = ArrayHelpers.Concat(baseMesh.bindposes, addMesh.bindposes);
+		Matrix4x4[] bindposes = ArrayHelpers.Concat(baseMesh.bindposes, addMesh.bindposes);
 		{
 			for (int i = 0; i < addMesh.bindposes.Length; i++)
 			{
-				newMesh.bindposes[i + baseMesh.bindposes.Length] = newMesh.bindposes[i + baseMesh.bindposes.Length] * transform.root.localToWorldMatrix;
+				bindposes[i + baseMesh.bindposes.Length] = bindposes[i + baseMesh.bindposes.Length] * transform.root.localToWorldMatrix;
 			}
 		}
+		newMesh.bindposes = bindposes;
 		baseSMR.bones = ArrayHelpers.Concat(baseSMR.bones, addSMR.bones);
 		baseSMR.sharedMesh = newMesh;
 		Destroy(addSMR.gameObject);

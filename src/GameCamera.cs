@@ -47,7 +47,10 @@ public class GameCamera : MonoBehaviour
             checked { ++index; }
         }
 
-        closest.renderer.material = this.debugColor;
+        if (closest != null)
+        {
+            closest.renderer.material = this.debugColor;
+        }
         this.targetPoint = closest;
     }
 

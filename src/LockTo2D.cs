@@ -17,7 +17,7 @@ public class LockTo2D : MonoBehaviour
 	public void Start()
 	{
 		Component[] attribs = GetComponents(typeof(LockTo2D));
-		if (attribs.Length > 1) {
+		if (attribs.Length > 1 && attribs[0] != this) {
 			Debug.LogWarning("Multiple Lock to 2D components on one object!", this);
 			Destroy(this); //only allow one of them
 			return;

@@ -36,6 +36,8 @@ public class MimicTransform : MonoBehaviour
 
 	private Transform transformC;
 
+	private Vector3 offset = Vector3.zero;
+
 	public virtual void Awake()
 	{
 		transformC = transform;
@@ -53,6 +55,7 @@ public class MimicTransform : MonoBehaviour
 		{
 			transform.eulerAngles = new Vector3((!mimicRotationX) ? 0 : mimicTransform.eulerAngles.x, (!mimicRotationY) ? 0 : mimicTransform.eulerAngles.y, (!mimicRotationZ) ? 0 : mimicTransform.eulerAngles.z) + rotationOffset;
 		}
+		transform.position = transform.position - offset;
 		if (mimicPosition)
 		{
 			transform.position = mimicTransform.position;
@@ -78,6 +81,7 @@ public class MimicTransform : MonoBehaviour
 				transform.position = position;
 			}
 		}
-		transform.position = transform.position + ((mimicTransform.rotation * localPositionOffset) + worldPositionOffset);
+		offset = (mimicTransform.rotation * localPositionOffset) + worldPositionOffset;
+		transform.position = transform.position + offset;
 	}
 }

@@ -9,7 +9,7 @@ using UnityEngine;
 public class MousePush : MonoBehaviour
 {
 	public float force = 5000;
-	public void FixedUpdate()
+	public void Update()
 	{	
 		//on DOWN press
 		if (Input.GetMouseButtonDown(0))

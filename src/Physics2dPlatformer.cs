@@ -25,6 +25,8 @@ public class Physics2dPlatformer : MonoBehaviour {
 	
 	private bool grounded;
 	private bool jumpComplete;
+	private bool pushLeft;
+	private bool pushRight;
 		
 	public void Start () {
 	
@@ -74,6 +76,9 @@ public class Physics2dPlatformer : MonoBehaviour {
 			pointerDirY = 0;
 		}
 		
+		if (Input.GetKeyDown("a")) pushLeft = true;
+		if (Input.GetKeyDown("d")) pushRight = true;
+		
 		pointer.localEulerAngles = new Vector3 (0,pointerDirX * 180,0);
 		pointer.position = transform.position;
 	}
@@ -83,17 +88,18 @@ public class Physics2dPlatformer : MonoBehaviour {
 		
 		Vector3 vel;
 		if (grounded){
-			if (Input.GetKeyDown("a")) {
+			if (pushLeft) {
 				vel = rigidbody.velocity;
 				vel.x = rigidbody.velocity.x + (pushX*-1);	
 				rigidbody.velocity = vel;
 			}	
-			if (Input.GetKeyDown("d")) {
+			if (pushRight) {
 				vel = rigidbody.velocity;
 				vel.x = rigidbody.velocity.x + (pushX);		
 				rigidbody.velocity = vel;
 			}	
 		}
+		pushLeft = pushRight = false;
 		if (grounded) {
 			vel = rigidbody.velocity;
 			vel.x = rigidbody.velocity.x * dragX;		

@@ -19,7 +19,7 @@ public class PlatformerCamera2d : MonoBehaviour {
 		currentX = transform.position.x;
 		desiredX = follow.position.x;
 		
-		var lerpX = Mathf.Lerp(currentX, desiredX, Time.time*soften);	
+		var lerpX = Mathf.Lerp(currentX, desiredX, Time.deltaTime*soften);	
 		Vector3 posX = transform.position;
 		posX.x = lerpX;
 		transform.position = posX;
@@ -28,7 +28,7 @@ public class PlatformerCamera2d : MonoBehaviour {
 			currentY = transform.position.y;
 			desiredY = follow.position.y;	
 			
-			var lerpY = Mathf.Lerp(currentY, desiredY, Time.time*soften);
+			var lerpY = Mathf.Lerp(currentY, desiredY, Time.deltaTime*soften);
 			Vector3 posY = transform.position;
 			posY.y = lerpY;
 			transform.position = posY;

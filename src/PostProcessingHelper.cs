@@ -47,7 +47,7 @@ public class PostProcessingHelper {
 	
 	static public RenderTexture NewTemporaryRenderTexture( string id, int width, int height, int depthBuffer , RenderTextureFormat format) {
 		if (temporaryRenderTextures[id] as RenderTexture) {
-			((RenderTexture)temporaryRenderTextures[id]).Release();
+			RenderTexture.ReleaseTemporary((RenderTexture)temporaryRenderTextures[id]);
 		}
 		
 		temporaryRenderTextures[id] = RenderTexture.GetTemporary(width, height, depthBuffer, format);
@@ -62,7 +62,7 @@ public class PostProcessingHelper {
 		// Look for rendertextures that are still allocated, and release them.
 		foreach(DictionaryEntry pair in temporaryRenderTextures) {
 			RenderTexture tmp = (RenderTexture)pair.Value;
-			tmp.Release();
+			RenderTexture.ReleaseTemporary(tmp);
 		}
 		
 		// Clear Table

@@ -40,6 +40,9 @@ public class ShakeObject : MonoBehaviour
 		
 		duration -= Time.deltaTime;
 		if (duration < 0)
+		{
+			transformC.position = position;
 			Destroy (this);
+		}
 	}
 } // Class: ShakeObject

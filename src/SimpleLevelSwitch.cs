@@ -24,6 +24,7 @@ public class SimpleLevelSwitch : MonoBehaviour
 	
 	public IEnumerator SwitchLevel ()
 	{
+		on = false;
 		yield return new WaitForSeconds(0.3f);
 		flash.renderer.enabled = true;
 		yield return new WaitForSeconds(delay);

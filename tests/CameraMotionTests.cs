@@ -39,6 +39,9 @@ public class CameraMotionTests : Scene
 		Assert.Same(low, machine.CurrentState());
 		Engine.Frame(0.02f);
 		Near(new Vector3(1, 0, 0), cam.transform.position);
+		low.enabled = false;
+		low.enabled = true;
+		Assert.True(machine.IsStateRegistered("low"));
 	}
 
 	[Fact]
@@ -66,12 +69,12 @@ public class CameraMotionTests : Scene
 	{
 		Transform follow = Make("player", new Vector3(5, 1, 0)).transform;
 		GameObject cam = Make("cam", Vector3.zero);
-		Load<PlatformerCamera2d>(cam, c => { c.follow = follow; c.ceiling = 2; c.soften = 1; });
-		Run(1f);
+		Load<PlatformerCamera2d>(cam, c => { c.follow = follow; c.ceiling = 2; c.soften = 10; });
+		Run(3f);
 		Near(new Vector3(5, 0, 0), cam.transform.position);
 		follow.position = new Vector3(6, 4, 0);
 		Engine.Frame(0.02f);
-		Near(new Vector3(6, 4, 0), cam.transform.position);
+		Near(new Vector3(5.2f, 0.8f, 0), cam.transform.position);
 	}
 
 	[Fact]
@@ -160,11 +163,12 @@ public class CameraMotionTests : Scene
 		target.eulerAngles = new Vector3(0, 90, 0);
 		GameObject all = Make("all", Vector3.zero), some = Make("some", new Vector3(7, 7, 7));
 		Load<MimicTransform>(all, m => { m.mimicTransform = target; m.localPositionOffset = new Vector3(0, 0, 1); m.worldPositionOffset = new Vector3(0, 1, 0); m.rotationOffset = new Vector3(0, 10, 0); });
-		Load<MimicTransform>(some, m => { m.mimicTransform = target; m.mimicPosition = m.mimicRotation = false; m.mimicPositionY = m.mimicRotationY = true; });
+		Load<MimicTransform>(some, m => { m.mimicTransform = target; m.mimicPosition = m.mimicRotation = false; m.mimicPositionY = m.mimicRotationY = true; m.worldPositionOffset = new Vector3(1, 0, 0); });
+		Engine.Frame(0.02f);
 		Engine.Frame(0.02f);
 		Near(new Vector3(2, 3, 3), all.transform.position);
 		Near(new Vector3(0, 100, 0), all.transform.eulerAngles);
-		Near(new Vector3(7, 2, 7), some.transform.position);
+		Near(new Vector3(8, 2, 7), some.transform.position);
 		Near(new Vector3(0, 90, 0), some.transform.eulerAngles);
 	}
 

@@ -162,14 +162,14 @@ public class RenderingTests : Scene
 		part.transform.parent = parent;
 		SkinnedMeshRenderer skin = Add<SkinnedMeshRenderer>(part);
 		skin.bones = new[] { part.transform };
-		skin.sharedMesh = new Mesh { vertices = new Vector3[3], triangles = new[] { 0, 1, 2 }, boneWeights = new BoneWeight[3], bindposes = new Matrix4x4[1] };
+		skin.sharedMesh = new Mesh { vertices = new Vector3[3], triangles = new[] { 0, 1, 2 }, boneWeights = new BoneWeight[3], bindposes = new[] { new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 } } };
 		return skin;
 	}
 
 	[Fact]
 	public void R8_CombineSkinnedMeshesJoinsTheChildren()
 	{
-		GameObject body = Make("body", Vector3.zero);
+		GameObject body = Make("body", new Vector3(1, 2, 3));
 		SkinnedMeshRenderer first = Skin(body.transform), second = Skin(body.transform);
 		Add<CombineSkinnedMeshes>(body);
 		Engine.Frame(0.02f);
@@ -177,6 +177,8 @@ public class RenderingTests : Scene
 		Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, first.sharedMesh.triangles);
 		Assert.Equal(1, first.sharedMesh.boneWeights[4].boneIndex0);
 		Assert.Equal(2, first.bones.Length);
+		Matrix4x4 added = first.sharedMesh.bindposes[1];
+		Assert.Equal(new Vector3(1, 2, 3), new Vector3(added.m03, added.m13, added.m23));
 		Assert.Equal(SkinQuality.Bone2, first.quality);
 		Assert.True(first.updateWhenOffscreen);
 		Assert.False(second.gameObject);

@@ -186,7 +186,9 @@ namespace UnityEngine
 		public Vector2[] uv = new Vector2[0], uv2 = new Vector2[0];
 		public int[] triangles = new int[0];
 		public BoneWeight[] boneWeights = new BoneWeight[0];
-		public Matrix4x4[] bindposes = new Matrix4x4[0];
+		// As in Unity, the getter returns a copy: writing into it leaves the mesh unchanged.
+		Matrix4x4[] poses = new Matrix4x4[0];
+		public Matrix4x4[] bindposes { get { return (Matrix4x4[])poses.Clone(); } set { poses = (Matrix4x4[])value.Clone(); } }
 	}
 
 	public class TextMesh : Component { public string text = ""; }
