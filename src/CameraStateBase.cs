@@ -12,11 +12,8 @@ public class CameraStateBase : MonoBehaviour
 	public void Start ()
 	{
 		started = true;
-		Transform t = this.transform;
-		
-		CameraStateMachine csm;
-		foreach (CameraStateMachine _csm in FindObjectsOfType(typeof(CameraStateMachine))) {
-			_csm.RegisterState(stateName, this);
+		foreach (CameraStateMachine csm in FindObjectsOfType(typeof(CameraStateMachine))) {
+			csm.RegisterState(stateName, this);
 		}
 
 		OnStart();

@@ -142,9 +142,7 @@ public class CameraStateMachine : MonoBehaviour
 	{
 		currentState = null; // Reset the current state.
 		
-		CameraStateBase activeState;
-		foreach (CameraStateBase _activeState in activeStates) {
-			activeState = _activeState;
+		foreach (CameraStateBase activeState in activeStates) {
 			if (!currentState || activeState.statePriority > currentState.statePriority) {
 				currentState = activeState;
 			}

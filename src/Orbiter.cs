@@ -29,28 +29,25 @@ public class Orbiter : MonoBehaviour
 
 	public virtual void Update()
 	{
-		Orbiter self = this;
 		if (update == EnumOrbiterUpdate.Update)
 		{
-			self.DoOrbit();
+			DoOrbit();
 		}
 	}
 
 	public virtual void LateUpdate()
 	{
-		Orbiter self = this;
 		if (update == EnumOrbiterUpdate.LateUpdate)
 		{
-			self.DoOrbit();
+			DoOrbit();
 		}
 	}
 
 	public virtual void FixedUpdate()
 	{
-		Orbiter self = this;
 		if (update == EnumOrbiterUpdate.FixedUpdate)
 		{
-			self.DoOrbit();
+			DoOrbit();
 		}
 	}
 
