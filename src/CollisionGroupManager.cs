@@ -81,7 +81,7 @@ public class CollisionGroupManager : MonoBehaviour
 				Register(index, collider);
 			}
 		} else {
-			Register(index, (Collider)gameObject.collider);
+			Register(index, gameObject.collider);
 		}
 	}
 	
@@ -167,7 +167,7 @@ public class CollisionGroupManager : MonoBehaviour
 				UnRegister(index, collider);
 			}
 		} else {
-			UnRegister(index, (Collider)gameObject.collider);
+			UnRegister(index, gameObject.collider);
 		}
 	}
 	

@@ -18,7 +18,7 @@ public class IgnoreHierarchy : MonoBehaviour
 			return;
 		}
 		
-		var selfCollider = collider as Collider;
+		var selfCollider = collider;
 		
 		if (!root)
 			root = transform.root;

@@ -18,7 +18,7 @@ public class TriggerTrackByLayer : UnityEngine.MonoBehaviour
 	
 	public System.Collections.ArrayList GetObjects(int layer)
 	{
-		System.Collections.ArrayList list = (System.Collections.ArrayList)(objects[layer] as System.Collections.ArrayList);
+		System.Collections.ArrayList list = objects[layer] as System.Collections.ArrayList;
 		if(list != null)
 		{
 			Helpers.ClearArrayListNulls(list);
@@ -39,11 +39,11 @@ public class TriggerTrackByLayer : UnityEngine.MonoBehaviour
 		
 		// update layer tracking
 		if(objects[layer] == null) objects[layer] = new System.Collections.ArrayList();
-		System.Collections.ArrayList list = (System.Collections.ArrayList)(objects[layer] as System.Collections.ArrayList);
+		System.Collections.ArrayList list = objects[layer] as System.Collections.ArrayList;
 		if(!list.Contains(go)) list.Add(go);
 		
 		// update all tracking
-		list = (System.Collections.ArrayList)(objects[-1] as System.Collections.ArrayList);
+		list = objects[-1] as System.Collections.ArrayList;
 		if(!list.Contains(go)) list.Add(go);
 	}
 	
@@ -57,12 +57,12 @@ public class TriggerTrackByLayer : UnityEngine.MonoBehaviour
 		UnityEngine.GameObject go = other.gameObject;
 		int layer = go.layer;
 		
-		System.Collections.ArrayList list = (System.Collections.ArrayList)(objects[-1] as System.Collections.ArrayList);
+		System.Collections.ArrayList list = objects[-1] as System.Collections.ArrayList;
 		list.Remove(go);
 		
 		if(objects[layer] != null)
 		{
-			list = (System.Collections.ArrayList)(objects[layer] as System.Collections.ArrayList);
+			list = objects[layer] as System.Collections.ArrayList;
 			list.Remove(go);
 		}
 	}
