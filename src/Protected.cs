@@ -63,8 +63,8 @@ public class Protected : UnityEngine.MonoBehaviour
 	}
 	
 	// encryption key and initialization vector
-	private static string k1 = "PLACEHOLDER_IV16";
-	private static string k2 = "PLACEHOLDER_KEY_0123456789ABCDEF";
+	private static string initializationVector = "PLACEHOLDER_IV16";
+	private static string encryptionKey = "PLACEHOLDER_KEY_0123456789ABCDEF";
 	
 	public static string Encrypt(string data)
 	{
@@ -73,8 +73,8 @@ public class Protected : UnityEngine.MonoBehaviour
 		System.Security.Cryptography.Rijndael rijndael = System.Security.Cryptography.Rijndael.Create();
 		rijndael.Padding = System.Security.Cryptography.PaddingMode.Zeros;
 		
-		rijndael.IV = System.Text.Encoding.ASCII.GetBytes(k1);
-		rijndael.Key = System.Text.Encoding.ASCII.GetBytes(k2);
+		rijndael.IV = System.Text.Encoding.ASCII.GetBytes(initializationVector);
+		rijndael.Key = System.Text.Encoding.ASCII.GetBytes(encryptionKey);
 		
 		byte[] dataBytes = System.Text.Encoding.Unicode.GetBytes(data);
 		System.IO.MemoryStream ms = new System.IO.MemoryStream();
@@ -99,8 +99,8 @@ public class Protected : UnityEngine.MonoBehaviour
 		System.Security.Cryptography.Rijndael rijndael = System.Security.Cryptography.Rijndael.Create();
 		rijndael.Padding = System.Security.Cryptography.PaddingMode.Zeros;
 		
-		rijndael.IV = System.Text.Encoding.ASCII.GetBytes(k1);
-		rijndael.Key = System.Text.Encoding.ASCII.GetBytes(k2);
+		rijndael.IV = System.Text.Encoding.ASCII.GetBytes(initializationVector);
+		rijndael.Key = System.Text.Encoding.ASCII.GetBytes(encryptionKey);
 		
 		var ms = new System.IO.MemoryStream();
 		
