@@ -122,7 +122,7 @@ public class Global : MonoBehaviour {
 	// Debug keys
 	void DebugKeys() {
 		if (Application.isEditor && Input.GetKeyDown("e")) // Toggle debug mode
-			debug = !debug ? true : false;
+			debug = !debug;
 		
 		if (!debug) return;
 		
